@@ -88,6 +88,7 @@ public class Player : MonoBehaviour {
 		ScorePlus(); //ATLADIÐIMIZ BASAMAÐI BURDAN COUNTLUYORUZ.
 		float startTime = 0f;
 		int direction = bricks.gameObject.GetComponent<BricksManager>().NextTurnDir();
+		bricks.gameObject.GetComponent<BricksManager>().OutGenerateBrick(); // one new brick for each one taken
 		float startPos = bricks.localRotation.eulerAngles.z;
 		// For example, from 90 a direction of 1 gives 45, -1 gives 135, and 0 keeps 90.
 		float lastPos = startPos + (direction * -45); //YÖN 1 ÝSE SAÐA, -1 ÝSE SOLA DÖNÜYOR.
