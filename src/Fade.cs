@@ -21,7 +21,7 @@ public class Fade : MonoBehaviour {
 
         void OnGUI()
     {
-        alpha += fadeDir * fadeSpeed * Time.deltaTime;
+        if (Event.current.type == EventType.Repaint) alpha += fadeDir * fadeSpeed * Time.deltaTime;
         alpha = Mathf.Clamp01(alpha);
 
             GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
@@ -38,7 +38,7 @@ public class Fade : MonoBehaviour {
         return (fadeSpeed);
     }
 
-    void OnLevelWasLoadad()
+    void OnLevelWasLoaded(int level)
     {
         BeginFade(-1);
     }

@@ -77,7 +77,7 @@ public class Player : MonoBehaviour {
 		playerRB.AddForce (Vector3.up * jumpAmount);
 		anim.SetBool ("Jump_b", true); //ANÝMATÖRDE Jump_b yazan degeri true yapmaya yarýyor. DIGERLERÝ ÝCÝNDE BOYLE.
 
-		yield return new WaitForSeconds (jumpTime); //corotuine durdur ve buradan sonra baslat.
+		yield return new WaitForSeconds (Mathf.Max (jumpTime, turnTime)); //corotuine durdur ve buradan sonra baslat.
 		canJump = true;
 	}
 

@@ -225,6 +225,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public static float Max(float a, float b) => Math.Max(a, b);
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
         public static float Repeat(float t, float length) => t - (float)Math.Floor(t / length) * length;
 
@@ -398,6 +399,17 @@ namespace UnityEngine
         }
     }
 
+    public enum EventType { Repaint = 7 }
+
+    /// <summary>
+    /// The engine calls OnGUI once a frame, as the repaint event.
+    /// </summary>
+    public class Event
+    {
+        public static Event current = new Event();
+        public EventType type = EventType.Repaint;
+    }
+
     public static class Application
     {
         public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
@@ -468,13 +480,17 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => new Scene { buildIndex = active };
 
         /// <summary>
-        /// Removes every object, then builds the scene.
+        /// Removes every object, then builds the scene and sends OnLevelWasLoaded to its scripts.
         /// </summary>
         public static void LoadScene(int sceneBuildIndex)
         {
             Engine.Clear();
             active = sceneBuildIndex;
             builders[sceneBuildIndex]();
+            foreach (MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                Engine.Send(script, "OnLevelWasLoaded", sceneBuildIndex);
+            }
         }
     }
 }

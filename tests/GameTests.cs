@@ -98,6 +98,12 @@ public class GameTests
             Assert.Equal(15 + hop, Program.Bricks().Length);
         }
         Assert.False(Ui.gameOverPanel.activeSelf);
+        Program.Do("tap");
+        Program.Do("wait 0.3");
+        Program.Do("tap");
+        Program.Do("wait 0.5");
+        float turned = Runner.bricks.eulerAngles.z;
+        Assert.Equal(System.Math.Round(turned / 45) * 45, turned, 2);
     }
 
     [Fact]
