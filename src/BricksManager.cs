@@ -35,10 +35,10 @@ public class BricksManager : MonoBehaviour {
 			//SOLA VEYA SAÄA DÃNÃLECECEK
 			int turnDirection = 0;
 
-			int refactor = Random.Range(0,10);
+			int size = Random.Range(0,10);
 			// Range(0,10) gives 0..9, so 0..5 makes a normal brick (60%) and 6..9 a long one
 			// (40%).
-			if(refactor < 6)
+			if(size < 6)
 			{
 				bigOrNot = 0;
 			}
