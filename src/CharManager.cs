@@ -661,19 +661,12 @@ public class CharManager : MonoBehaviour {
     /// </summary>
     private int NextScene()
     {
-        int temp = Random.Range(0, 5);
-        if(temp == 1)
+        int scene = Random.Range(0, 5);
+        if(scene == 1)
         {
-            temp = 0;
+            scene = 0;
         }
-        if (temp == 0)
-        {
-            return temp;
-        }
-        else
-        {
-            return temp;
-        }
+        return scene;
     }
 
     /// <summary>
